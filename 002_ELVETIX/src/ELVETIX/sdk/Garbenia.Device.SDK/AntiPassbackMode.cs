@@ -1,0 +1,9 @@
+namespace garbenia.device.sdk
+{
+    public enum AntiPassbackMode : byte
+    {
+        Disabled,
+        Soft,
+        Hard
+    }
+}

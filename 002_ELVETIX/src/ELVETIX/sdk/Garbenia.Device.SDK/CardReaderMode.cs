@@ -1,0 +1,11 @@
+namespace garbenia.device.sdk
+{
+    public enum CardReaderMode
+    {
+        Off,
+        Reader,
+        ReaderAndKeypad,
+        ExitRequest,
+        Keypad,
+    }
+}

@@ -1,0 +1,7 @@
+namespace garbenia.device.sdk
+{
+    public enum DeviceType : byte
+    {
+        eIDC = 9
+    }
+}

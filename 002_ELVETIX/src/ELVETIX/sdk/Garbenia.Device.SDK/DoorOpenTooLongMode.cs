@@ -1,0 +1,9 @@
+namespace garbenia.device.sdk
+{
+    public enum DoorOpenTooLongMode : ushort
+    {
+        Disabled,
+        Normal,
+        InfiniteDelay
+    }
+}

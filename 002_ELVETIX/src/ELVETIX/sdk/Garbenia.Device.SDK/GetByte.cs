@@ -1,0 +1,6 @@
+using System;
+
+namespace garbenia.device.sdk
+{
+    public delegate Int32 GetByte();
+}

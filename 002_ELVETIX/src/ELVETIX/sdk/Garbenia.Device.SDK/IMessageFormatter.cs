@@ -1,0 +1,7 @@
+namespace garbenia.device.sdk
+{
+    public interface IMessageFormatter
+    {
+        string FormatMessage(Message message);
+    }
+}

@@ -1,0 +1,7 @@
+namespace garbenia.device.sdk
+{
+    public interface IMessageParser
+    {
+        Message ParseMessage(string message);
+    }
+}

@@ -1,0 +1,7 @@
+namespace garbenia.device.sdk
+{
+    public interface IMessageWriter
+    {
+        void WriteMessage(string message);
+    }
+}

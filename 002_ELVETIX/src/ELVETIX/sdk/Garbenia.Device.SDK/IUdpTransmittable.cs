@@ -1,0 +1,9 @@
+using System;
+
+namespace garbenia.device.sdk
+{
+    public interface IUdpTransmittable
+    {
+        UInt16 SequenceId { get; set; }
+    }
+}

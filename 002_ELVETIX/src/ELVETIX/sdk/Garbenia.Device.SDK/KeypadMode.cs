@@ -1,0 +1,11 @@
+namespace garbenia.device.sdk
+{
+    public enum KeypadMode : byte
+    {
+        Disabled,
+        CardOnly,
+        CardAndPIN,
+        CardOrPIN,
+        PINOnly
+    }
+}

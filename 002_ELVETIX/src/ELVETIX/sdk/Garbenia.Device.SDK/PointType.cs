@@ -1,0 +1,33 @@
+namespace garbenia.device.sdk
+{
+    public enum PointType : ushort
+    {        
+        Null,
+        DeviceDriver,
+        UIFTask,
+        SubscriberList,
+        PublishersList,
+        Output,
+        Input,
+        Cardreader,
+        MaxTerm,
+        MinTerm,
+        EventManager,
+        ScheduleManager,
+        TamperInput,
+        SystemManager,
+        Trigger,
+        AccessService,
+        AntiPassbackManager,
+        AntiPassbackCommunication,
+        DeviceManager,
+        XRefPublisher,
+        XRefSubscriber,
+        AlarmService,
+        EquipmentService,
+        DoorOpenTooLong,
+        ArmingService,
+        FloorTrigger,
+        ElevatorService
+    }
+}

@@ -1,0 +1,8 @@
+namespace garbenia.device.sdk
+{
+    public enum SmartRelockMode : ushort
+    {
+        OnDoorClose,
+        OnDoorOpen
+    }
+}

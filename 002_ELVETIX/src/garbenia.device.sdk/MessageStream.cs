@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace garbenia.device.sdk
+{
+    [Obsolete("Use the new IMessageReader, IMessageWriter, IMessageParser, " +
+                                               "IMessageFormatter, IMessageEncryptor, and IMessageDecryptor interfaces.")]
+    public class MessageStream
+    {
+        private PutByte putByte;
+        private GetByte getByte;
+        char[] rijndaelKey = new char[17];
+        /// <summary>   
+        /// Default Constructor for use with unencrypted Messages 
+        /// </summary>
+        public MessageStream(GetByte pfGet, PutByte pfPut)
+        {
+            this.putByte = pfPut;
+            this.getByte = pfGet;
+        }
+
+        /// <summary>   
+        /// Constructor for using encrypted Messages 
+        /// </summary>
+        public MessageStream(GetByte pfGet, PutByte pfPut, byte[] userKey)
+        {
+            putByte = pfPut;
+            getByte = pfGet;
+
+            Array.Copy(userKey, 0, rijndaelKey, 0, userKey.Length);
+
+        }
+
+        #region Send and Get Unsecure functions
+        /// <summary>   
+        /// Uses the message send function given to the constructor  
+        /// </summary>
+        /// <param name="value">  the message to be sent</param>
+        /// <returns>true if the message was sent, or false</returns>
+        public bool SendMessage(Message value)
+        {
+            byte [] messageBytes = value.RawBytes;
+
+            for (int i = 0; i < messageBytes.Length; i++)
+            {
+                if (putByte(messageBytes[i]) == false)
+                    return false;
+            }
+            return true;
+
+        }
+        
+       
+        /// <summary>   
+        /// Use the messageget function parser to receive an message on the message stream 
+        /// </summary>
+        /// <returns>returns the message full message received</returns> 
+        public Message ReceiveMessage()
+        {
+            Message message = new Message();
+            List <byte> rawMessage = new List<byte>();
+            int result;
+            int count = 0;
+
+            do
+            {
+                result = getByte();
+                if (result >= 0)
+                {
+                    count ++;
+                    rawMessage.Add((byte)result);               
+                }
+            } 
+            while (count < 256 && result != -1 && result != 13);  // get each byte on the message stream until a 13 is received
+
+            rawMessage.Add((byte)0);
+
+            try
+            {
+                message.RawBytes = rawMessage.ToArray();
+            }
+            catch
+            {
+                Console.WriteLine("improper message format.");
+                return null;
+            }
+
+            return message;
+        }
+        #endregion
+
+        #region Send and Receive Encrypted functions
+        /// <summary>   
+        /// Uses the messagePut function given to the constructor to encrypt and send messages 
+        /// </summary>
+        /// <param name="value">  the message to be sent</param>
+        /// <returns>true if message was sent or false</returns> 
+        public bool SendEncryptedMessage(Message value)
+        {
+            byte [] encryptedBytes = new byte[255];
+            byte[] messageBytes = new byte[255];
+
+        RijndaelManaged RijndaelKey = new RijndaelManaged(); 
+
+            Array.Copy(rijndaelKey, RijndaelKey.Key, rijndaelKey.Length);
+            Array.Copy(rijndaelKey, RijndaelKey.IV, rijndaelKey.Length);
+            RijndaelKey.Mode = CipherMode.ECB;
+            RijndaelKey.Padding = PaddingMode.None;
+        
+        MemoryStream encryptMemoryStream = new System.IO.MemoryStream();
+        ICryptoTransform encryptORMCryptoTransform = RijndaelKey.CreateEncryptor();
+        CryptoStream csEncrypt = new CryptoStream(encryptMemoryStream, encryptORMCryptoTransform, CryptoStreamMode.Write);
+
+            csEncrypt.Write(encryptedBytes, 0, encryptedBytes.Length);
+
+            Array.Copy(encryptedBytes, messageBytes, encryptedBytes.Length);
+
+            return true;
+        }
+        
+         /// <summary>   
+        /// Uses the messageGet function given to the constructor, decrypt received messages 
+        /// </summary>
+        /// <returns>message is returned </returns> 
+        public Message ReceiveEncryptedMessage()
+        {
+
+        Message decryptedMessage = new Message();
+
+            getByte();   //remove 255
+        int bytemessageLength = getByte();   //remove first part of length
+        int messageLength = getByte();   //remove final part of length   
+
+            bytemessageLength += messageLength << 8;    //correct length   
+
+        byte[] message = new byte[256];
+
+        int messageLocation = 0;
+        message[0] = 0x00;
+
+        do
+        {
+            messageLength = (int)getByte();         
+            if (messageLength != -1)
+            {
+                message[messageLocation++] = (byte)char.Parse(messageLength.ToString());
+                message[messageLocation] = 0x00;
+            }
+            }
+        while (messageLocation < bytemessageLength - 3 && messageLength != -1);
+
+            if (message[bytemessageLength - 4] == 0x0d)
+            {
+                message[bytemessageLength - 4] = 0;
+            }
+
+            if (bytemessageLength - 3 > messageLocation)
+            {
+                return null;
+            }
+
+        RijndaelManaged RijndaelKey = new RijndaelManaged();
+            
+            Array.Copy(rijndaelKey, RijndaelKey.Key, rijndaelKey.Length);
+            Array.Copy(rijndaelKey, RijndaelKey.IV, rijndaelKey.Length);
+            RijndaelKey.Mode = CipherMode.ECB;
+            RijndaelKey.Padding = PaddingMode.None;
+
+
+        MemoryStream decryptMemoryStream = new MemoryStream(message);
+            decryptMemoryStream.Position = 0;
+
+        ICryptoTransform decryptORMCryptoTransform = RijndaelKey.CreateDecryptor();
+        CryptoStream decryptORMCryptoStream = new CryptoStream(decryptMemoryStream, decryptORMCryptoTransform, CryptoStreamMode.Read);
+
+        byte[] decryptedBytes = new byte[message.Length];
+
+            decryptORMCryptoStream.Read(decryptedBytes, 0, decryptedBytes.Length);
+            decryptedBytes.CopyTo(decryptedMessage.RawBytes, 0);
+
+            return decryptedMessage;
+        }
+        #endregion
+
+
+    }
+}
