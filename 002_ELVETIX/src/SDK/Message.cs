@@ -745,7 +745,7 @@ namespace garbenia.device.sdk
       return DataHelper.ReverseBytes(valueString);
     }
 
-    public static string FormatUInt16(ushort value, bool reverseBytes)
+    public static string FormatUInt16(ushort value, bool reverseBytes = true)
     {
       string valueString = ((int)value).ToString("X4");
       if (!reverseBytes) return valueString;

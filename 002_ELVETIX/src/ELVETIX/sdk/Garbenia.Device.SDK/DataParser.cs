@@ -51,7 +51,7 @@ namespace garbenia.device.sdk
             return result;
         }
 
-        public static UInt16 ParseUInt16(string data, ref int offset, bool reverseBytes)
+        public static UInt16 ParseUInt16(string data, ref int offset, bool reverseBytes = true)
         {
             UInt16 result = UInt16.Parse(reverseBytes ? DataHelper.ReverseBytes(data.Substring(offset, 4)) : data.Substring(offset, 4), System.Globalization.NumberStyles.HexNumber);
             

@@ -1,0 +1,111 @@
+using System.Text;
+
+namespace garbenia.device.sdk
+{
+	public class TriggerRecord : PointRecord
+	{
+		public ushort InitialPublisher
+		{
+			get;
+			set;
+		} //InitialPublisher
+
+		public TriggerMode Mode
+		{
+			get;
+			set;
+		} //Mode
+
+		public ushort ValidationDelay
+		{
+			get;
+			set;
+		} //ValidationDelay
+
+		public ushort ValidationSubscriber
+		{
+			get;
+			set;
+		} //ValidationSubscriber
+
+		public ushort PreActivationDelay
+		{
+			get;
+			set;
+		} //PreActivationDelay
+
+		public ushort PreActivationSubscriber
+		{
+			get;
+			set;
+		} //PreActivationSubscriber
+
+		public ushort ActivationTime
+		{
+			get;
+			set;
+		} //ActivationTime
+
+		public ushort TerminationDelay
+		{
+			get;
+			set;
+		} //TerminationDelay
+
+		public ushort TerminationSubscriber
+		{
+			get;
+			set;
+		} //TerminationSubscriber
+
+		public readonly byte[] Schedules = new byte[4];
+
+		public TriggerRecord() { }
+
+		public TriggerRecord(Message source)
+			: base(source) { }
+
+		protected override int ParseData(string unparsedData)
+		{
+			int i = base.ParseData(unparsedData);
+
+			this.InitialPublisher        = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.Mode                    = (TriggerMode)DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.ValidationDelay         = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.ValidationSubscriber    = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.PreActivationDelay      = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.PreActivationSubscriber = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.ActivationTime          = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.TerminationDelay        = DataParser.ParseUInt16(unparsedData, ref i, true);
+			this.TerminationSubscriber   = DataParser.ParseUInt16(unparsedData, ref i, true);
+			for (int s = 0; s < this.Schedules.Length; ++s)
+			{
+				this.Schedules[s] = DataParser.ParseByte(unparsedData, ref i);
+			} //for
+
+			return i;
+		} //ParseData
+
+		protected override string FormatData()
+		{
+			StringBuilder str = new StringBuilder(200);
+
+			str.Append(base.FormatData());
+			str.Append(DataFormatter.FormatUInt16(this.InitialPublisher, true));
+			str.Append(DataFormatter.FormatUInt16((ushort)this.Mode, true));
+			str.Append(DataFormatter.FormatUInt16(this.ValidationDelay, true));
+			str.Append(DataFormatter.FormatUInt16(this.ValidationSubscriber, true));
+			str.Append(DataFormatter.FormatUInt16(this.PreActivationDelay, true));
+			str.Append(DataFormatter.FormatUInt16(this.PreActivationSubscriber, true));
+			str.Append(DataFormatter.FormatUInt16(this.ActivationTime, true));
+			str.Append(DataFormatter.FormatUInt16(this.TerminationDelay, true));
+			str.Append(DataFormatter.FormatUInt16(this.TerminationSubscriber, true));
+			for (int i = 0; i < this.Schedules.Length; ++i)
+			{
+				str.Append(DataFormatter.FormatByte(this.Schedules[i]));
+			} //for
+
+			return str.ToString();
+		} //FormatData
+	} //class TriggerRecord
+} //namespace garbenia.device.sdk
