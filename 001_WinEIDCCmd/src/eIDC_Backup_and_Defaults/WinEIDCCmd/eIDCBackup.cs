@@ -35,36 +35,36 @@ namespace eIDCBackup
 				Message response;
 				TableSizeRequest tableSizeRq = new TableSizeRequest();
 				RecordRequest recordRq = new RecordRequest();
-				for ( TableIndex table = TableIndex.Points; table <= TableIndex.DeviceInfo; table++ ) {
+				for ( TableIndex table = TableIndex.Point; table <= TableIndex.DeviceAddress; table++ ) {
 					Console.Write( "Retrieving..." );
 					int i = 0;
 					switch( table ) {
-						case TableIndex.Points:
+						case TableIndex.Point:
 							Console.WriteLine( "Points " );
 							break;
-						case TableIndex.CHolderIndex:
+						case TableIndex.CardholderIndex:
 							Console.WriteLine( "CardholderIndex " );
 							// Intentionally skip cholder index
 							continue;
-						case TableIndex.CHolders:
+						case TableIndex.Cardholder:
 							Console.WriteLine( "Cardholders " );
 							i = 1;
 							break;
-						case TableIndex.WiegandFormats:
+						case TableIndex.WiegandFormat:
 							Console.WriteLine( "Wiegand Formats " );
 							break;
-						case TableIndex.Holidays:
+						case TableIndex.Holiday:
 							Console.WriteLine( "Holidays " );
 							break;
-						case TableIndex.Schedules:
+						case TableIndex.Schedule:
 							Console.WriteLine( "Schedules " );
 							i = 2;
 							break;
-						case TableIndex.Ranges:
+						case TableIndex.Range:
 							Console.WriteLine( "Ranges " );
 							i = 1;
 							break;
-						case TableIndex.PrivilegeGroups:
+						case TableIndex.PrivilegeGroup:
 							Console.WriteLine( "Privilege Groups " );
 							break;
 						case TableIndex.EventLog:
@@ -92,10 +92,10 @@ namespace eIDCBackup
 								dconfig.TableData.AddTableDataRow( tableRecord, recordID, data );
 							}
 							continue;
-						case TableIndex.Calendars:
+						case TableIndex.Calendar:
 							Console.WriteLine( "Calendars " );
 							break;
-						case TableIndex.DeviceInfo:
+						case TableIndex.DeviceAddress:
 							Console.WriteLine( "Device Info" );
 							break;
 					}
