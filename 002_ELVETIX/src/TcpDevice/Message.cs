@@ -62,7 +62,7 @@ namespace garbenia.device.sdk
     void ParseMessage(byte[] rawBytes)
     {
       string s = Encoding.ASCII.GetString(rawBytes);
-      string[] parts = s.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+      string[] parts = s.Split(new char[] { ' ' }, 5, StringSplitOptions.RemoveEmptyEntries);
 
       if (parts.Length >= 4)
       {
@@ -81,7 +81,7 @@ namespace garbenia.device.sdk
 
         Command = parts[commandIndex];
 
-        Command = Command.TrimEnd(new char[] { '\r', '\n' });
+        Command = Command.TrimEnd(new char[] { '\r', '\n', '\0' });
 
         if (parts.Length >= 5)
         {

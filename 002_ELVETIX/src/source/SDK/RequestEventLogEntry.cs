@@ -7,7 +7,7 @@ namespace garbenia.device.sdk {
 
 		public static string CommandWord { get { return COMMAND; } }
 
-        public static string ResponseWord { get { return ConfirmRecordChange.CommandWord; } }
+        public static string ResponseWord { get { return EventNotification.CommandWord; } }
 
         public override string Command {
 			get { return CommandWord; }
