@@ -19,7 +19,7 @@ namespace garbenia.device.sdk
 			this.streamLock.WaitOne();
 			try
 			{
-				byte[] writeBytes = System.Text.Encoding.Default.GetBytes(message);
+				byte[] writeBytes = System.Text.Encoding.Latin1.GetBytes(message);
 				this.deviceStream.Write(writeBytes,
 										0,
 										writeBytes.Length);

@@ -22,7 +22,7 @@ namespace garbenia.device.sdk {
             rjManaged.Key = encryptionKey;
             rjManaged.IV = encryptionKey;
 
-            byte[] rtnBytes = Encoding.Default.GetBytes(message);
+            byte[] rtnBytes = Encoding.Latin1.GetBytes(message);
 
             ICryptoTransform rjTrans = rjManaged.CreateDecryptor(rjManaged.Key, rjManaged.IV);
 

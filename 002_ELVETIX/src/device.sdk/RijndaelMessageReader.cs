@@ -61,7 +61,7 @@ namespace garbenia.device.sdk {
                             byte[] data = new byte[length - 4];
                             Array.Copy(buffer, 3, data, 0, length - 4);
 
-                            message = Encoding.Default.GetString(data);
+                            message = Encoding.Latin1.GetString(data);
                         }
                     }
                 }

@@ -39,7 +39,7 @@ namespace garbenia.device.sdk {
                 IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
                 byte[] buffer = messageSource.Receive(ref ep);
                 source = ep.Address.ToString();
-                message = Encoding.Default.GetString(buffer);
+                message = Encoding.Latin1.GetString(buffer);
             }
 
             return message;

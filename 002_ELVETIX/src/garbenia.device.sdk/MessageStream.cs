@@ -11,7 +11,7 @@ namespace garbenia.device.sdk
     {
         private PutByte putByte;
         private GetByte getByte;
-        char[] rijndaelKey = new char[17];
+        byte[] rijndaelKey = new byte[16];
         /// <summary>   
         /// Default Constructor for use with unencrypted Messages 
         /// </summary>
@@ -99,12 +99,13 @@ namespace garbenia.device.sdk
         /// <returns>true if message was sent or false</returns> 
         public bool SendEncryptedMessage(Message value)
         {
-            byte [] encryptedBytes = new byte[255];
-            byte[] messageBytes = new byte[255];
+            byte[] messageBytes = value.RawBytes;
+            byte [] encryptedBytes = new byte[(messageBytes.Length + 15) / 16 * 16];
+            Array.Copy(messageBytes, encryptedBytes, messageBytes.Length);
 
         RijndaelManaged RijndaelKey = new RijndaelManaged(); 
 
-            Array.Copy(rijndaelKey, RijndaelKey.Key, rijndaelKey.Length);
+            RijndaelKey.Key = rijndaelKey;
             Array.Copy(rijndaelKey, RijndaelKey.IV, rijndaelKey.Length);
             RijndaelKey.Mode = CipherMode.ECB;
             RijndaelKey.Padding = PaddingMode.None;
@@ -114,9 +115,17 @@ namespace garbenia.device.sdk
         CryptoStream csEncrypt = new CryptoStream(encryptMemoryStream, encryptORMCryptoTransform, CryptoStreamMode.Write);
 
             csEncrypt.Write(encryptedBytes, 0, encryptedBytes.Length);
+            csEncrypt.FlushFinalBlock();
 
-            Array.Copy(encryptedBytes, messageBytes, encryptedBytes.Length);
-
+            encryptedBytes = encryptMemoryStream.ToArray();
+            int length = encryptedBytes.Length + 3;
+            if (!putByte(0xFF) || !putByte(length & 0xFF) || !putByte(length >> 8))
+                return false;
+            foreach (byte cipherByte in encryptedBytes)
+            {
+                if (putByte(cipherByte) == false)
+                    return false;
+            }
             return true;
         }
         
@@ -145,7 +154,7 @@ namespace garbenia.device.sdk
             messageLength = (int)getByte();         
             if (messageLength != -1)
             {
-                message[messageLocation++] = (byte)char.Parse(messageLength.ToString());
+                message[messageLocation++] = (byte)messageLength;
                 message[messageLocation] = 0x00;
             }
             }
@@ -163,22 +172,22 @@ namespace garbenia.device.sdk
 
         RijndaelManaged RijndaelKey = new RijndaelManaged();
             
-            Array.Copy(rijndaelKey, RijndaelKey.Key, rijndaelKey.Length);
+            RijndaelKey.Key = rijndaelKey;
             Array.Copy(rijndaelKey, RijndaelKey.IV, rijndaelKey.Length);
             RijndaelKey.Mode = CipherMode.ECB;
             RijndaelKey.Padding = PaddingMode.None;
 
 
-        MemoryStream decryptMemoryStream = new MemoryStream(message);
+        MemoryStream decryptMemoryStream = new MemoryStream(message, 0, bytemessageLength - 3);
             decryptMemoryStream.Position = 0;
 
         ICryptoTransform decryptORMCryptoTransform = RijndaelKey.CreateDecryptor();
         CryptoStream decryptORMCryptoStream = new CryptoStream(decryptMemoryStream, decryptORMCryptoTransform, CryptoStreamMode.Read);
 
-        byte[] decryptedBytes = new byte[message.Length];
+        byte[] decryptedBytes = new byte[bytemessageLength - 3];
 
             decryptORMCryptoStream.Read(decryptedBytes, 0, decryptedBytes.Length);
-            decryptedBytes.CopyTo(decryptedMessage.RawBytes, 0);
+            decryptedMessage.RawBytes = decryptedBytes;
 
             return decryptedMessage;
         }

@@ -69,7 +69,7 @@ namespace garbenia.device.sdk
             
             byte[] encryptedTextBytes = encryptMemoryStream.ToArray();
 
-            return Encoding.Default.GetString(encryptedTextBytes);
+            return Encoding.Latin1.GetString(encryptedTextBytes);
         }
 
         /// <summary>

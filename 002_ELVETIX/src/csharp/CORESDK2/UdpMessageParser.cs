@@ -9,7 +9,7 @@ namespace garbenia.device.sdk
 
         public Message ParseMessage(String message)
         {
-            byte[] bytes = Encoding.Default.GetBytes(message);
+            byte[] bytes = Encoding.Latin1.GetBytes(message);
             int sequenceId = bytes[0] | (bytes[1] << 8);
 
             Message newMessage = new Message();

@@ -29,7 +29,6 @@ namespace garbenia.device.sdk
         public void StopListening()
         {
             IsListening = false;
-            listenWorker.Abort();
             listenWorker.Join();
         }
 
