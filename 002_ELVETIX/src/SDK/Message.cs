@@ -260,7 +260,6 @@ namespace garbenia.device.sdk
     public UpdatePrivilegeGroupRecord(Message source) : base(source) 
     {
       this.TableID = TableIndex.PrivilegeGroup;
-      this.RecordLength = 0x11;
     }
     
     public UpdatePrivilegeGroupRecord(PrivilegeGroupRecord record)

@@ -65,7 +65,7 @@ namespace garbenia.device.sdk
       Status = record.Status;
       Tick = record.Tick;
 
-      return currentIndex;
+      return currentIndex + 36; // the point fields the record just read
     }
 
     protected override string FormatData()

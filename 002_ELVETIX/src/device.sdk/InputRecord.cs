@@ -94,6 +94,7 @@ namespace garbenia.device.sdk {
             dataWord.Append(DataFormatter.FormatUInt16(HoldTime, true));
             dataWord.Append(DataFormatter.FormatUInt16(InactivityReportDelay, true));
             dataWord.Append(DataFormatter.FormatByte(InactivityReportScalar));
+            dataWord.Append(DataFormatter.FormatByte(0));
 
             return dataWord.ToString();
         }

@@ -51,7 +51,7 @@ namespace garbenia.device.sdk {
 
             data.Append(base.FormatData());
             data.Append(DataFormatter.FormatByte((byte)RecordStatus));
-            data.Append(DataFormatter.FormatByte((byte)StartDayOfWeek));
+            data.Append(DataFormatter.FormatByte((byte)((StartDayOfWeek == DayOfWeek.Sunday) ? 7 : (int)StartDayOfWeek)));
 
             for (int week = 0; week < WeeklySchedules.Length; week++) {
                 data.Append(DataFormatter.FormatByte(WeeklySchedules[week]));

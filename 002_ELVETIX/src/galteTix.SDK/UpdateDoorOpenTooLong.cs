@@ -55,6 +55,21 @@ namespace garbenia.device.sdk {
             set;
         }
 
+        protected override int ParseData(string unparsedData) {
+            int offset = base.ParseData(unparsedData);
+
+            Mode = (DoorOpenTooLongMode)DataParser.ParseUInt16(unparsedData, ref offset, true);
+
+            ServicePublisher = DataParser.ParseUInt16(unparsedData, ref offset, true);
+            Publisher = DataParser.ParseUInt16(unparsedData, ref offset, true);
+            Subscriber = DataParser.ParseUInt16(unparsedData, ref offset, true);
+
+            Delay = DataParser.ParseUInt16(unparsedData, ref offset, true);
+            WarningDelay = DataParser.ParseUInt16(unparsedData, ref offset, true);
+
+            return offset;
+        }
+
         protected override string FormatData() {
             StringBuilder data = new StringBuilder();
 

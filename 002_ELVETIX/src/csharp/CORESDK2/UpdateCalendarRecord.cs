@@ -84,7 +84,7 @@ namespace garbenia.device.sdk
             StringBuilder message = new StringBuilder();
             message.Append(base.FormatData());
             message.Append(DataFormatter.FormatByte((byte)RecordStatus));
-            message.Append(DataFormatter.FormatByte((byte)StartDayOfWeek));
+            message.Append(DataFormatter.FormatByte((byte)((StartDayOfWeek == DayOfWeek.Sunday) ? 7 : (int)StartDayOfWeek)));
 
             for (Int32 i = 0; i < WeeklySchedules.Length; i++)
             {

@@ -29,6 +29,7 @@ namespace garbenia.device.sdk
             SiteCodeLength = record.SiteCodeLength;
             CardCodeStartBit = record.CardCodeStartBit;
             CardCodeLength = record.CardCodeLength;
+            Description = record.Description;
 
             for (int i = 0; i < EvenBitMask.Length; i++)
             {

@@ -18,7 +18,11 @@ namespace garbenia.device.sdk
 
 		public readonly byte[] IPAddress = new byte[4];
 
-		public UpdateDeviceAddressRecord() { }
+		public UpdateDeviceAddressRecord()
+		{
+			this.TableID      = TableIndex.DeviceAddress;
+			this.RecordLength = 8;
+		} //UpdateDeviceAddressRecord
 
 		public UpdateDeviceAddressRecord(Message source)
 			: base(source) { }

@@ -82,6 +82,7 @@ namespace garbenia.device.sdk
 			this.PreActivationDelay     = record.PreActivationDelay;
 			this.PreActivationSubscriber= record.PreActivationSubscriber;
 			this.TerminationDelay       = record.TerminationDelay;
+			this.TerminationSubscriber  = record.TerminationSubscriber;
 			this.ValidationDelay        = record.ValidationDelay;
 			this.ValidationSubscriber   = record.ValidationSubscriber;
 			for (int i = 0; i < this.Schedules.Length; ++i)
