@@ -105,7 +105,7 @@ namespace Tests
         }
 
         [Fact]
-        public void HttpTransactorSendsTheRequestAsThePath()
+        public async Task HttpTransactorSendsTheRequestAsThePath()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -126,7 +126,7 @@ namespace Tests
                 TransactionMessenger messenger = new TransactionMessenger(new HttpMessageTransactor(new Uri("http://127.0.0.1:" + port + "/")), new TcpMessageFormatter(), new TcpMessageParser(), new ClearTextEncryptor(), new ClearTextDecryptor());
 
                 AssertWelcome(messenger.TransactMessage(new QueryRequest(), 5000));
-                Assert.StartsWith("/01 0000 FFFF QRY 000000", path.Result);
+                Assert.StartsWith("/01 0000 FFFF QRY 000000", await path);
             }
         }
 
