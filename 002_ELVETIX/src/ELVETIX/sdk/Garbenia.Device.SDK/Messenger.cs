@@ -28,7 +28,16 @@ namespace garbenia.device.sdk
 
         public Message ReadMessage()
         {
-            string receivedMessage = messageReader.ReadMessage();
+            return ReadMessage(messageReader.ReadMessage());
+        }
+
+        public Message ReadMessage(int timeout)
+        {
+            return ReadMessage(messageReader.ReadMessage(timeout));
+        }
+
+        private Message ReadMessage(string receivedMessage)
+        {
             string decryptedMessage = messageDecryptor.DecryptMessage(receivedMessage);
             Message newMessage = messageParser.ParseMessage(decryptedMessage);
             return newMessage;
@@ -38,11 +47,11 @@ namespace garbenia.device.sdk
         {
             WriteMessage(message);
 
-            Message response = ReadMessage();
+            Message response = ReadMessage(message.MaximumExecutionTime);
 
             while (response != null && response.Command != message.ExpectedResponse)
             {
-                response = ReadMessage();
+                response = ReadMessage(message.MaximumExecutionTime);
             }
 
             return response;
