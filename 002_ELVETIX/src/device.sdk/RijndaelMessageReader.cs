@@ -73,7 +73,7 @@ namespace garbenia.device.sdk {
         }
 
         public string ReadMessage(out string source) {
-            return ReadMessage(out source, DEFAULT_TIMEOUT);
+            return ReadMessage(out source, Timeout);
         }
 
         public string ReadMessage(int timeout) {
@@ -83,7 +83,7 @@ namespace garbenia.device.sdk {
 
         public string ReadMessage() {
             string source;
-            return ReadMessage(out source, DEFAULT_TIMEOUT);
+            return ReadMessage(out source, Timeout);
         }
 
         #endregion
