@@ -22,7 +22,7 @@ namespace garbenia.device.sdk
             PointIndex = new int[16];
             for (int i = 0; i < 16; ++i)
             {
-                PointIndex[i] = 0;
+                PointIndex[i] = i;
             }
         }
 
