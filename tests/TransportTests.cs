@@ -141,6 +141,31 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SilentDeviceTimesOutAtTheSetTime(bool encrypted)
+        {
+            using (LoopbackDevice device = new LoopbackDevice(request => new byte[0]))
+            {
+                DateTime start = DateTime.Now;
+                Message reply;
+                if (encrypted)
+                {
+                    RijndaelMessageReader reader = new RijndaelMessageReader(device.Stream) { Timeout = 200 };
+                    reply = new Messenger(reader, new TcpMessageWriter(device.Stream), new TcpMessageFormatter(), new TcpMessageParser(), new RijndaelMessageEncryptor(Key), new RijndaelMessageDecryptor(Key)).ReadMessage();
+                }
+                else
+                {
+                    Messenger messenger = new Messenger(new TcpMessageReader(device.Stream), new TcpMessageWriter(device.Stream), new TcpMessageFormatter(), new TcpMessageParser(), new ClearTextEncryptor(), new ClearTextDecryptor());
+                    reply = messenger.WriteMessageAndReadToResponse(new QueryRequest { MaximumExecutionTime = 200 });
+                }
+
+                Assert.Null(reply);
+                Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(3));
+            }
+        }
+
 #pragma warning disable CS0618 // MessageStream is obsolete but still public
         [Fact]
         public void MessageStreamCarriesMessagesClearAndEncrypted()
