@@ -44,7 +44,24 @@ namespace Tests
         }
 
         [Fact]
-        public void EncryptedRequestGetsItsTypedReply()
+        public void TcpReplyLongerThanOneReadIsReadWhole()
+        {
+            string company = new string('A', 250);
+            string reply = "01 FFFF 0001 DAT 02000100B0011234FF000064000000393000008085746780D8DB700102 05Smith04Anna01J0000FA" + company + "\r\0";
+            using (LoopbackDevice device = new LoopbackDevice(request => Encoding.ASCII.GetBytes(reply)))
+            {
+                Messenger messenger = new Messenger(new TcpMessageReader(device.Stream), new TcpMessageWriter(device.Stream), new TcpMessageFormatter(), new TcpMessageParser(), new ClearTextEncryptor(), new ClearTextDecryptor());
+                RequestCardholderRecord request = new RequestCardholderRecord { RecordID = 1 };
+
+                CardholderRecord cardholder = (CardholderRecord)request.CreateResponseType(messenger.WriteMessageAndReadToResponse(request));
+                Assert.Equal(company, cardholder.CompanyName);
+            }
+        }
+
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)] // a second frame in the same read
+        public void EncryptedRequestGetsItsTypedReply(int frames)
         {
             string received = null;
             using (Aes aes = Aes.Create())
@@ -55,7 +72,8 @@ namespace Tests
                 Array.Resize(ref plain, (plain.Length + 15) / 16 * 16);
                 byte[] cipher = aes.EncryptEcb(plain, PaddingMode.None);
                 int length = cipher.Length + 4;
-                return new byte[] { (byte)ControlCode.SOH, (byte)length, (byte)(length >> 8) }.Concat(cipher).Concat(new[] { (byte)ControlCode.EOT }).ToArray();
+                byte[] frame = new byte[] { (byte)ControlCode.SOH, (byte)length, (byte)(length >> 8) }.Concat(cipher).Concat(new[] { (byte)ControlCode.EOT }).ToArray();
+                return Enumerable.Repeat(frame, frames).SelectMany(b => b).ToArray();
             }))
             {
                 aes.Key = Key;

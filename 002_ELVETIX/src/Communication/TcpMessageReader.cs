@@ -49,12 +49,16 @@ namespace garbenia.device.sdk
 				if (this.deviceStream.DataAvailable)
 				{
 					byte[] buffer = new byte[256];
-					//read in the bytes
-					this.deviceStream.Read(buffer,
-										   0,
-										   buffer.Length);
-					//convert bytes to a string
-					ret = System.Text.Encoding.Default.GetString(buffer);
+					ret = String.Empty;
+					//read in the bytes until the device has sent no more
+					do
+					{
+						int count = this.deviceStream.Read(buffer,
+														   0,
+														   buffer.Length);
+						//convert the bytes read to a string
+						ret += System.Text.Encoding.Latin1.GetString(buffer, 0, count);
+					} while (this.deviceStream.DataAvailable);
 				} //if
 			} //try
 			finally

@@ -57,7 +57,7 @@ namespace garbenia.device.sdk {
                         int low = (int)buffer[2];
                         int length = ((low << 8) | high);
 
-                        if (count <= length && buffer[length - 1] == (byte)ControlCode.EOT) {
+                        if (length <= count && buffer[length - 1] == (byte)ControlCode.EOT) {
                             byte[] data = new byte[length - 4];
                             Array.Copy(buffer, 3, data, 0, length - 4);
 
