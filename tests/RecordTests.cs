@@ -169,6 +169,13 @@ namespace Tests
         }
 
         [Fact]
+        public void MessagesFormatAsTheyWereParsed()
+        {
+            Assert.Equal("01 FFFF 0001 DAT 0102\r\0", Encoding.ASCII.GetString(Reply("DAT", "0102").RawBytes));
+            Assert.False(((NetworkInformation)Sent(new NetworkInformation { DHCPEnabled = false })).DHCPEnabled);
+        }
+
+        [Fact]
         public void TableSizeResponseDataIsTheTableSize()
         {
             TableSizeResponse size = (TableSizeResponse)new TableSizeRequest().CreateResponseType(Reply(TableSizeResponse.CommandWord, "0123"));

@@ -89,7 +89,7 @@ namespace garbenia.device.sdk
     protected override string FormatData()
     {
       System.Text.StringBuilder formattedMessage = new System.Text.StringBuilder();
-      formattedMessage.Append(this.DHCPEnabled ? "01" : "02");
+      formattedMessage.Append(this.DHCPEnabled ? "01" : "00");
       for (int groupIndex = 0; groupIndex < 4; groupIndex++)
         formattedMessage.Append(DataFormatter.FormatByte(this.Gateway[groupIndex]));
       for (int groupIndex = 0; groupIndex < 4; groupIndex++)

@@ -85,7 +85,7 @@ namespace garbenia.device.sdk
 
         if (parts.Length >= 5)
         {
-          Data = parts[dataIndex];
+          Data = parts[dataIndex].TrimEnd(new char[] { '\r', '\n', '\0' });
         }
       }
     }
