@@ -16,6 +16,8 @@ namespace Tests
         public static IEnumerable<object[]> Kinds()
         {
             const string POINT = "0000050042";
+            yield return Kind(POINT + Point(PointType.Input), m => new RequestPointRecord().CreateResponseType(m),
+                "DeviceID=300;PointID=5;Offset=1;Driver=2;Tick=4;PointType=Input");
             yield return Kind(POINT + Point(PointType.Input) + Le(3, 3, 16, 256, 512, 896, 1, 5, 7, 600) + "0200", m => new InputRecord(m),
                 "Subscriber=3;NormallyOpen=False;Supervised=True;ShortThreshold=16;OneKThreshold=256;TwoKThreshold=512;OpenThreshold=896;Number=1;ResponseTime=5;HoldTime=7;InactivityReportDelay=600;InactivityReportScalar=2",
                 r => new UpdateInput((InputRecord)r));

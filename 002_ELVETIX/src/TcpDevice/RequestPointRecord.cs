@@ -13,7 +13,7 @@ namespace garbenia.device.sdk
 
     public override Message CreateResponseType(Message source)
     {
-      return new RecordResponse(source);
+      return new PointRecord(source);
     }
   }
 
