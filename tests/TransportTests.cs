@@ -203,6 +203,17 @@ namespace Tests
             Assert.DoesNotContain("SIZ", Encoding.Latin1.GetString(frame));
             Message decrypted = stream.ReceiveEncryptedMessage();
             Assert.Equal(new[] { "SIZ", "08" }, new[] { decrypted.Command, decrypted.Data.TrimEnd('\r', '\0') });
+            Assert.Null(stream.ReceiveEncryptedMessage()); // nothing more to read
+
+            Message largest = new Message { Command = "DAT", Data = new string('A', 230) };
+            Assert.True(stream.SendEncryptedMessage(largest));
+            Assert.Equal(3 + 256, bytes.Count);
+            Assert.Equal(largest.Data, stream.ReceiveEncryptedMessage().Data);
+
+            RecordRequest select = new RecordRequest { TableID = TableIndex.EventLog, RecordID = 0x9F };
+            Assert.True(stream.SendEncryptedMessage(select));
+            Assert.Equal(13, bytes.Last()); // its ciphertext ends in a CR
+            Assert.Equal(select.Data, stream.ReceiveEncryptedMessage().Data);
         }
 #pragma warning restore CS0618
 

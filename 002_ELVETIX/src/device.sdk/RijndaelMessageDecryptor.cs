@@ -31,7 +31,7 @@ namespace garbenia.device.sdk {
             CryptoStream rjCrypt = new CryptoStream(rjMem, rjTrans, CryptoStreamMode.Read);
 
             byte[] tempBytes = new byte[rtnBytes.Length];
-            rjCrypt.Read(tempBytes, 0, tempBytes.Length);
+            rjCrypt.ReadExactly(tempBytes, 0, tempBytes.Length);
 
             rjCrypt.Close();
             rjMem.Close();

@@ -144,7 +144,7 @@ namespace garbenia.device.sdk
 
             bytemessageLength += messageLength << 8;    //correct length   
 
-        byte[] message = new byte[256];
+        byte[] message = new byte[Math.Max(256, bytemessageLength)];   // room for the payload and the 0 after it
 
         int messageLocation = 0;
         message[0] = 0x00;
@@ -160,12 +160,7 @@ namespace garbenia.device.sdk
             }
         while (messageLocation < bytemessageLength - 3 && messageLength != -1);
 
-            if (message[bytemessageLength - 4] == 0x0d)
-            {
-                message[bytemessageLength - 4] = 0;
-            }
-
-            if (bytemessageLength - 3 > messageLocation)
+            if (bytemessageLength < 4 || bytemessageLength - 3 > messageLocation)
             {
                 return null;
             }
@@ -186,7 +181,12 @@ namespace garbenia.device.sdk
 
         byte[] decryptedBytes = new byte[bytemessageLength - 3];
 
-            decryptORMCryptoStream.Read(decryptedBytes, 0, decryptedBytes.Length);
+            decryptORMCryptoStream.ReadExactly(decryptedBytes, 0, decryptedBytes.Length);
+
+            if (decryptedBytes[bytemessageLength - 4] == 0x0d)
+            {
+                decryptedBytes[bytemessageLength - 4] = 0;
+            }
             decryptedMessage.RawBytes = decryptedBytes;
 
             return decryptedMessage;
