@@ -114,6 +114,13 @@ namespace Tests
                     Assert.Equal(2, change.Count);
                     Assert.Equal(new ushort[] { 5, 6 }, new[] { change.PointIndex[0], change.PointIndex[1] });
                     Assert.Equal(new byte[] { 0, 1, 1, 0 }, new[] { change.PreviousStatus[0].Bits, change.CurrentStatus[0].Bits, change.PreviousStatus[1].Bits, change.CurrentStatus[1].Bits });
+
+                    listener.StopListening();
+                    listener.StartListening();
+                    byte[] again = Encoding.Latin1.GetBytes("\x82\x02" + "01 FFFF 0001 EVT 08FFFF000301000E\r\0");
+                    device.Send(again, again.Length, (IPEndPoint)socket.Client.LocalEndPoint);
+                    Assert.True(received.TryTake(out message, 5000));
+                    Assert.Equal(0x0282, ((UdpEventNotification)message).SequenceId);
                 }
                 finally
                 {

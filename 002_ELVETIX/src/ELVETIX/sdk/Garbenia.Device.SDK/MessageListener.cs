@@ -10,7 +10,7 @@ namespace garbenia.device.sdk
         private readonly IMessageReader reader;
         private readonly IMessageDecryptor decryptor;
         private readonly IMessageParser parser;
-        private readonly Thread listenWorker;
+        private Thread listenWorker;
 
         public MessageListener(IMessageReader reader, IMessageDecryptor decryptor, IMessageParser parser)
         {
@@ -23,6 +23,7 @@ namespace garbenia.device.sdk
         public void StartListening()
         {
             IsListening = true;
+            listenWorker = new Thread(Listener);
             listenWorker.Start();
         }
 
