@@ -19,8 +19,8 @@ namespace garbenia.device.sdk
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(baseUri, message));
             request.Method = "GET";
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            StreamReader reader = new StreamReader(response.GetResponseStream());
+            using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+            using StreamReader reader = new StreamReader(response.GetResponseStream());
             return reader.ReadToEnd();
         }
 
@@ -29,8 +29,8 @@ namespace garbenia.device.sdk
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(baseUri, message));
             request.Method = "GET";
             request.Timeout = timeout;
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            StreamReader reader = new StreamReader(response.GetResponseStream());
+            using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+            using StreamReader reader = new StreamReader(response.GetResponseStream());
             return reader.ReadToEnd();
         }
 
