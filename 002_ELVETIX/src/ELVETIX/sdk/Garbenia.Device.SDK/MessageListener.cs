@@ -23,7 +23,6 @@ namespace garbenia.device.sdk
         public void StartListening()
         {
             IsListening = true;
-            listenWorker = new Thread(Listener);
             listenWorker.Start();
         }
 
@@ -31,6 +30,7 @@ namespace garbenia.device.sdk
         {
             IsListening = false;
             listenWorker.Join();
+            listenWorker = new Thread(Listener); // a thread runs once: ready a new one for the next start
         }
 
         private void Listener()
