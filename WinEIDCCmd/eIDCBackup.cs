@@ -128,10 +128,10 @@ namespace eIDCBackup
 		private static void getEventPointers( Messenger device, DeviceConfiguration config ) {
 		   // Events start out at 0xffff
 		   RequestEventLogEntry requestEvent = new RequestEventLogEntry();
-		   requestEvent.RecordID = 0xffff;
+		   requestEvent.RecordID = RequestEventLogEntry.NEWEST_EVENT_RECORD_ID;
 		   Message response = device.WriteMessageAndReadToResponse( requestEvent );
 		   EventNotification notify = new EventNotification( response );
-		   requestEvent.RecordID = 0xfffe;
+		   requestEvent.RecordID = RequestEventLogEntry.OLDEST_EVENT_RECORD_ID;
 		   response = device.WriteMessageAndReadToResponse( requestEvent );
 		   EventNotification notify2 = new EventNotification( response );
 		   config.EventPointers.AddEventPointersRow( notify.Data.Substring( 12, 4 ), notify2.Data.Substring( 12, 4 ) );

@@ -17,7 +17,7 @@ namespace garbenia.device.sdk
     {
       PointType = PointType.AntiPassbackManager;
       Tick = POINT_TICK;
-      Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_TICK_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED;
+      Flags = POINT_FLAGS;
       RecordLength = RECORD_LENGTH;
     }
 

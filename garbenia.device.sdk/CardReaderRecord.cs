@@ -14,7 +14,7 @@ namespace garbenia.device.sdk
       Direction = CardReaderDirection.In;
       KeypadMode = KeypadMode.Disabled;
       Mode = CardReaderMode.Reader;
-      Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_FORCE_EVENT_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED | PointFlagMasks.IPOINT_FLAG_INITIAL_POINT_FORCE_EVENT;
+      Flags = IPOINT_FLAG_READER;
       PointType = PointType.Cardreader;
       RecordLength = 66;
     }

@@ -278,7 +278,7 @@ namespace garbenia.device.sdk
       int offset = base.ParseData(unparsedData);
       this.RecordStatus = (RecordStatus)DataParser.ParseByte(unparsedData, ref offset);
       DataParser.ParseByte(unparsedData, ref offset);
-      for (int tz = 0; tz < 8; tz++)
+      for (int tz = 0; tz < SCHEDULE_COUNT; tz++)
         this.Schedules[tz] = DataParser.ParseByte(unparsedData, ref offset);
       for (int floor = 0; floor < 8; floor++)  //64 floors divided by 8 bits per byte
       {
@@ -315,9 +315,9 @@ namespace garbenia.device.sdk
 
     public string Description { get; set; }
 
-    public readonly bool[] Floors = new bool[64];
+    public readonly bool[] Floors = new bool[FLOOR_COUNT];
 
-    public readonly byte[] Schedules = new byte[8];
+    public readonly byte[] Schedules = new byte[SCHEDULE_COUNT];
 
     public RecordStatus RecordStatus { get; set; }
   }

@@ -19,73 +19,73 @@ namespace garbenia.device.sdk {
 
         public bool InternalValue {
             get {
-                return (((bits & 0x01) == 0 ? false : true));
+                return (((bits & (byte)StatusBits.InternalValue) == 0 ? false : true));
             }
             set {
-                bits = (byte)(value ? (bits | 0x01) : (bits & ~0x01));
+                bits = (byte)(value ? (bits | (byte)StatusBits.InternalValue) : (bits & ~(byte)StatusBits.InternalValue));
             }
         }
 
         public bool Trouble {
             get {
-                return ((bits & 0x02) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.Trouble) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x02) : (bits & ~0x02));
+                bits = (byte)(value ? (bits | (byte)StatusBits.Trouble) : (bits & ~(byte)StatusBits.Trouble));
             }
         }
 
         public bool Armed {
             get {
-                return ((bits & 0x04) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.Armed) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x04) : (bits & ~0x04));
+                bits = (byte)(value ? (bits | (byte)StatusBits.Armed) : (bits & ~(byte)StatusBits.Armed));
             }
         }
 
         public bool Invert {
             get {
-                return ((bits & 0x08) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.Invert) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x08) : (bits & ~0x08));
+                bits = (byte)(value ? (bits | (byte)StatusBits.Invert) : (bits & ~(byte)StatusBits.Invert));
             }
         }
 
         public bool OverrideEnabled {
             get {
-                return ((bits & 0x10) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.OverrideEnabled) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x10) : (bits & ~0x10));
+                bits = (byte)(value ? (bits | (byte)StatusBits.OverrideEnabled) : (bits & ~(byte)StatusBits.OverrideEnabled));
             }
         }
 
         public bool OverrideValue {
             get {
-                return ((bits & 0x20) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.OverrideValue) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x20) : (bits & ~0x20));
+                bits = (byte)(value ? (bits | (byte)StatusBits.OverrideValue) : (bits & ~(byte)StatusBits.OverrideValue));
             }
         }
 
         public bool Schedule {
             get {
-                return ((bits & 0x40) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.Schedule) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x40) : (bits & ~0x40));
+                bits = (byte)(value ? (bits | (byte)StatusBits.Schedule) : (bits & ~(byte)StatusBits.Schedule));
             }
         }
 
         public bool FinalValue {
             get {
-                return ((bits & 0x80) == 0 ? false : true);
+                return ((bits & (byte)StatusBits.FinalValue) == 0 ? false : true);
             }
             set {
-                bits = (byte)(value ? (bits | 0x80) : (bits & ~0x80));
+                bits = (byte)(value ? (bits | (byte)StatusBits.FinalValue) : (bits & ~(byte)StatusBits.FinalValue));
             }
         }
     }

@@ -12,7 +12,7 @@ namespace garbenia.device.sdk
         public PrivilegeGroupRecord()
         {
             TableID = TableIndex.PrivilegeGroup;
-            RecordLength = 44;
+            RecordLength = RECORD_LENGTH;
         }
 
         public PrivilegeGroupRecord(Message source)

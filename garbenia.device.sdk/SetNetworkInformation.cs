@@ -142,7 +142,7 @@ namespace garbenia.device.sdk {
 		}
 
 		private static Byte[] ParseAddress(String message, ref Int32 offset) {
-			Byte[] answer = new Byte[4];
+			Byte[] answer = new Byte[ADDRESS_BYTES];
 			for (Int32 i = 0; i < ADDRESS_BYTES; i++) {
 				answer[i] = DataParser.ParseByte(message, ref offset);
 			}

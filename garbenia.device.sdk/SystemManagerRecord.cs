@@ -18,7 +18,7 @@ namespace garbenia.device.sdk
     {
       Tick = IPOINT_TICK_SYSTEM;
       PointType = PointType.SystemManager;
-      Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_TICK_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED;
+      Flags = IPOINT_FLAG_SYSTEM;
       RecordLength = RECORD_LENGTH;
     }
 

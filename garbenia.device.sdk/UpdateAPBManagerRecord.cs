@@ -13,7 +13,7 @@ namespace garbenia.device.sdk
             Tick = POINT_TICK;
             PointType = PointType.AntiPassbackManager;
             Flags = IPOINT_FLAG_APB_MANAGER;
-            RecordLength = 66;
+            RecordLength = RECORD_LENGTH;
         }
 
         #region Constructors

@@ -13,7 +13,7 @@ namespace garbenia.device.sdk
 
     public UpdateAntiPassbackSubscriberRecord()
     {
-      Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_TICK_EN | PointFlagMasks.IPOINT_FLAG_INITIAL_FORCE_EVENT_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED | PointFlagMasks.IPOINT_FLAG_INITIAL_POINT_FORCE_EVENT;
+      Flags = IPOINT_FLAG_SERVICE;
       PointType = PointType.AntiPassbackCommunication;
     }
 

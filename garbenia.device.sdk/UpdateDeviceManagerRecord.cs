@@ -14,7 +14,7 @@ namespace garbenia.device.sdk
         {
             PointType = PointType.DeviceManager;
             Flags = POINT_FLAGS;
-            RecordLength = 66;
+            RecordLength = RECORD_LENGTH;
             Tick = POINT_TICK;
         }
 

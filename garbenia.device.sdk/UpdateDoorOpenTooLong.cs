@@ -7,7 +7,7 @@ namespace garbenia.device.sdk {
 
         public UpdateDoorOpenTooLong() {
             Mode = DoorOpenTooLongMode.Normal;
-            Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_POLL_EVENT_EN | PointFlagMasks.IPOINT_FLAG_INITIAL_FORCE_EVENT_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED;
+            Flags = IPOINT_FLAG_DOTL;
 
             PointType = PointType.DoorOpenTooLong;
             TableID = TableIndex.Point;

@@ -13,7 +13,7 @@ namespace garbenia.device.sdk
     {
       Tick = 16;
       PointType = PointType.EventManager;
-      Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_TICK_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED;
+      Flags = IPOINT_FLAG_SYSTEM;
       RecordLength = 66;
     }
 

@@ -12,7 +12,7 @@ namespace garbenia.device.sdk {
 			RecordStatus = RecordStatus.Unallocated;
 			HolidayGroup = HolidayGroup.Group1;
             TableID = TableIndex.Holiday;
-			RecordLength = 24;
+			RecordLength = RECORD_LENGTH;
 		}
 
         public UpdateHolidayRecord(Message source) : base(source) { }

@@ -16,7 +16,7 @@ namespace garbenia.device.sdk {
 			ShortThreshold = 16;
 			Supervised = false;
 			TwoKThreshold = 512;
-			Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_FORCE_EVENT_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED | PointFlagMasks.IPOINT_FLAG_INITIAL_POINT_FORCE_EVENT;
+			Flags = IPOINT_FLAG_INPUT;
             
 			PointType = PointType.Input;
 			RecordLength = RECORD_LENGTH;

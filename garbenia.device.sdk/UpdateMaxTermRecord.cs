@@ -13,10 +13,7 @@ namespace garbenia.device.sdk
         public UpdateMaxTermRecord() : base()
         {
             PointType = PointType.MaxTerm;
-            Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_POLL_EVENT_EN |
-                    PointFlagMasks.IPOINT_FLAG_INITIAL_FORCE_EVENT_EN |
-                    PointFlagMasks.IPOINT_FLAG_POINT_ENABLED |
-                    PointFlagMasks.IPOINT_FLAG_INITIAL_POINT_FORCE_EVENT;
+            Flags = IPOINT_FLAG_MAXTERM;
 
             RecordLength = RECORD_LENGTH;
         }
@@ -71,8 +68,8 @@ namespace garbenia.device.sdk
             for (int currentTerm = 0; currentTerm < TERM_COUNT; currentTerm++)
             {
                 Terms[currentTerm] = DataParser.ParseUInt16(unparsedData, ref currentOffSet, true);
-                InvertTerms[currentTerm] = ((Terms[currentTerm] & 0x8000) != 0);
-                Terms[currentTerm] = (UInt16)(Terms[currentTerm] & 0x7FFF);
+                InvertTerms[currentTerm] = ((Terms[currentTerm] & INVERT_FLAG) != 0);
+                Terms[currentTerm] = (UInt16)(Terms[currentTerm] & TERM_MASK);
             }
 
             return currentOffSet;
@@ -88,7 +85,7 @@ namespace garbenia.device.sdk
                 currentTerm = Terms[termCount];
 
                 if (InvertTerms[termCount])
-                    currentTerm |= 0x8000;
+                    currentTerm |= INVERT_FLAG;
                 message.Append(DataFormatter.FormatUInt16(currentTerm, true));
             }
             return message.ToString();

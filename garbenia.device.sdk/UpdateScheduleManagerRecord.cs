@@ -28,7 +28,7 @@ namespace garbenia.device.sdk
 
     public UpdateScheduleManagerRecord()
     {
-      Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_TICK_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED;
+      Flags = IPOINT_FLAG_SCHED;
       Tick = IPOINT_TICK_SCHEDULE;
       PointType = PointType.ScheduleManager;
       RecordLength = RECORD_LENGTH;

@@ -11,7 +11,7 @@ namespace garbenia.device.sdk {
         public UpdateSubscriberList() {
             PointType = PointType.SubscriberList;
             RecordLength = 71;
-            Flags = PointFlagMasks.IPOINT_FLAG_INITIAL_FORCE_EVENT_EN | PointFlagMasks.IPOINT_FLAG_POINT_ENABLED;
+            Flags = IPOINT_FLAG_SUBSCRIBER;
         }
 
         public UpdateSubscriberList(Message source) : base(source) { }

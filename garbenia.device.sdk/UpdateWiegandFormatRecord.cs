@@ -122,8 +122,8 @@ namespace garbenia.device.sdk
             TotalBits = DataParser.ParseByte(unparsedData, ref currentOffSet);
             WiegandFormatFlags wiegandFormatState = (WiegandFormatFlags)DataParser.ParseUInt16(unparsedData, ref currentOffSet, true);
             ParityEnabled = (((ushort)wiegandFormatState & (ushort)WiegandFormatFlags.ParityEnabled) != 0);
-            Bidirectional=(((ushort)wiegandFormatState & 2)!=0);
-            InterpretPIN = (((ushort)wiegandFormatState & 4) != 0);
+            Bidirectional=(((ushort)wiegandFormatState & (ushort)WiegandFormatFlags.Bidirectional)!=0);
+            InterpretPIN = (((ushort)wiegandFormatState & (ushort)WiegandFormatFlags.InterpretPIN) != 0);
             SiteCodeStartBit = DataParser.ParseByte(unparsedData, ref currentOffSet);
             SiteCodeLength = DataParser.ParseByte(unparsedData, ref currentOffSet);
             CardCodeStartBit = DataParser.ParseByte(unparsedData, ref currentOffSet);
@@ -150,8 +150,8 @@ namespace garbenia.device.sdk
             message.Append(DataFormatter.FormatByte((byte)RecordStatus));
             message.Append(DataFormatter.FormatByte(TotalBits));
             WiegandFormatFlags wiegandFormatState = (ParityEnabled ? WiegandFormatFlags.ParityEnabled : 0);
-            wiegandFormatState = (WiegandFormatFlags)((ushort)wiegandFormatState | (Bidirectional ? 2 : 0));
-            wiegandFormatState = (WiegandFormatFlags)((ushort)wiegandFormatState | (InterpretPIN ? 4 : 0));
+            wiegandFormatState |= (Bidirectional ? WiegandFormatFlags.Bidirectional : 0);
+            wiegandFormatState |= (InterpretPIN ? WiegandFormatFlags.InterpretPIN : 0);
             message.Append(DataFormatter.FormatUInt16((ushort)wiegandFormatState, true));
             message.Append(DataFormatter.FormatByte(SiteCodeStartBit));
             message.Append(DataFormatter.FormatByte(SiteCodeLength));
