@@ -57,8 +57,8 @@ namespace garbenia.device.sdk {
 
             ModeFlags flags = (ModeFlags)DataParser.ParseUInt16(unparsedData, ref position);
 
-            this.NormallyOpen = ((ushort)((ushort)flags & (ushort)ModeFlags.NormallyClosed)) == 0;
-            this.Supervised = ((ushort)((ushort)flags & (ushort)ModeFlags.Supervised)) != 0;
+            this.NormallyOpen = ((ushort)flags & (ushort)ModeFlags.NormallyClosed) == 0;
+            this.Supervised = ((ushort)flags & (ushort)ModeFlags.Supervised) != 0;
 
             this.ShortThreshold = DataParser.ParseUInt16(unparsedData, ref position);
             this.OneKThreshold = DataParser.ParseUInt16(unparsedData, ref position);

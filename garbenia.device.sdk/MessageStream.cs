@@ -75,7 +75,7 @@ namespace garbenia.device.sdk
             } 
             while (count < 256 && result != -1 && result != 13);  // get each byte on the message stream until a 13 is received
 
-            rawMessage.Add((byte)0);
+            rawMessage.Add(0);
 
             try
             {
@@ -151,7 +151,7 @@ namespace garbenia.device.sdk
 
         do
         {
-            messageLength = (int)getByte();         
+            messageLength = getByte();         
             if (messageLength != -1)
             {
                 message[messageLocation++] = (byte)messageLength;

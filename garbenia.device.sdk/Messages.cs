@@ -295,7 +295,7 @@ namespace garbenia.device.sdk
       System.Text.StringBuilder formattedMessage = new System.Text.StringBuilder();
       formattedMessage.Append(base.FormatData());
       formattedMessage.Append(DataFormatter.FormatByte((byte)this.RecordStatus));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)0x00));
+      formattedMessage.Append(DataFormatter.FormatByte(0x00));
       foreach (byte tz in this.Schedules)
         formattedMessage.Append(DataFormatter.FormatByte(tz));
       for (int floor = 0; floor < 8; floor++) //64 floors divided by 8 bits per byte
@@ -361,8 +361,8 @@ namespace garbenia.device.sdk
       this.PointID = DataParser.ParseUInt16(unparsedData, ref offset, true);
       this.timestamp = DataParser.ParseUInt32(unparsedData, ref offset, true);
       this.EventType = (EventType)DataParser.ParseUInt16(unparsedData, ref offset, true);
-      this.PreviousStatus = new PointStatus((int)DataParser.ParseByte(unparsedData, ref offset));
-      this.NewStatus = new PointStatus((int)DataParser.ParseByte(unparsedData, ref offset));
+      this.PreviousStatus = new PointStatus(DataParser.ParseByte(unparsedData, ref offset));
+      this.NewStatus = new PointStatus(DataParser.ParseByte(unparsedData, ref offset));
       this.TriggerPoint = DataParser.ParseUInt16(unparsedData, ref offset, true);
       this.SiteCode = DataParser.ParseUInt32(unparsedData, ref offset, true);
       this.CardCode = DataParser.ParseUInt32(unparsedData, ref offset, true);
@@ -519,19 +519,19 @@ namespace garbenia.device.sdk
       formattedMessage.Append(DataFormatter.FormatByte((byte)this.CurrentTime.Minute));
       formattedMessage.Append(DataFormatter.FormatByte((byte)this.CurrentTime.Second));
       formattedMessage.Append(DataFormatter.FormatByte((byte)((this.DayOfWeek == DayOfWeek.Sunday) ? 7 : (int)this.DayOfWeek)));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.WeekOfYear));
+      formattedMessage.Append(DataFormatter.FormatByte(this.WeekOfYear));
       formattedMessage.Append(DataFormatter.FormatByte((byte)this.TimeZone));
       formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTMode));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTEndMonth));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTEndOffset));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTEndMonth));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTEndOffset));
       formattedMessage.Append(DataFormatter.FormatByte((byte)((this.DSTEndDay == DayOfWeek.Sunday) ? 7 : (int)this.DSTEndDay)));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTEndHour));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTEndMinute));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTStartMonth));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTStartOffset));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTEndHour));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTEndMinute));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTStartMonth));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTStartOffset));
       formattedMessage.Append(DataFormatter.FormatByte((byte)((this.DSTStartDay == DayOfWeek.Sunday) ? 7 : (int)this.DSTStartDay)));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTStartHour));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)this.DSTStartMinute));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTStartHour));
+      formattedMessage.Append(DataFormatter.FormatByte(this.DSTStartMinute));
       return formattedMessage.ToString();
     }
 
@@ -600,7 +600,7 @@ namespace garbenia.device.sdk
       System.Text.StringBuilder formattedMessage = new System.Text.StringBuilder();
       formattedMessage.Append(base.FormatData());
       formattedMessage.Append(DataFormatter.FormatByte((byte)this.RecordStatus));
-      formattedMessage.Append(DataFormatter.FormatByte((byte)0x00)); // A PAD
+      formattedMessage.Append(DataFormatter.FormatByte(0x00)); // A PAD
       formattedMessage.Append(DataFormatter.FormatUInt16(this.FirstRange, true));
       formattedMessage.Append(DataFormatter.FormatString(this.Description, DESCRIPTION_LENGTH));
       return formattedMessage.ToString();
@@ -746,7 +746,7 @@ namespace garbenia.device.sdk
 
     public static string FormatUInt16(ushort value, bool reverseBytes = true)
     {
-      string valueString = ((int)value).ToString("X4");
+      string valueString = value.ToString("X4");
       if (!reverseBytes) return valueString;
       return DataHelper.ReverseBytes(valueString);
     }
@@ -758,7 +758,7 @@ namespace garbenia.device.sdk
       return DataHelper.ReverseBytes(valueString);
     }
 
-    public static string FormatByte(byte value) { return ((int)value).ToString("X2"); }
+    public static string FormatByte(byte value) { return value.ToString("X2"); }
 
     public static string FormatPIN(string PIN)
     {

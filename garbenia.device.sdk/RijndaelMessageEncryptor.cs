@@ -50,7 +50,7 @@ namespace garbenia.device.sdk
             {
                 int count = ((decryptionBuffer.Length >> 4) + 1) << 4;
                 var target = new byte[count];
-                (decryptionBuffer as Array).CopyTo(target,0);
+                decryptionBuffer.CopyTo(target,0);
                 decryptionBuffer = target;
             }
 

@@ -53,8 +53,8 @@ namespace garbenia.device.sdk {
                     int count = deviceStream.Read(buffer, 0, buffer.Length);
 
                     if ((count > 4) && (buffer[0] == (byte)ControlCode.SOH)) {
-                        int high = (int)buffer[1];
-                        int low = (int)buffer[2];
+                        int high = buffer[1];
+                        int low = buffer[2];
                         int length = ((low << 8) | high);
 
                         if (length <= count && buffer[length - 1] == (byte)ControlCode.EOT) {

@@ -134,7 +134,7 @@ namespace garbenia.device.sdk {
 					formattedAddress += DataFormatter.FormatByte(address[i]);
 				}
 				else {
-					formattedAddress += DataFormatter.FormatByte((byte) 0);
+					formattedAddress += DataFormatter.FormatByte(0);
 				}
 			}
 

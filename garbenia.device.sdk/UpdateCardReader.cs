@@ -103,7 +103,7 @@ namespace garbenia.device.sdk
             message.Append(DataFormatter.FormatUInt16(Zone, true));
             message.Append(DataFormatter.FormatUInt16((UInt16)Direction, true));
             message.Append(DataFormatter.FormatByte((byte)KeypadMode));
-            message.Append(DataFormatter.FormatByte((byte)KeypadSchedule));
+            message.Append(DataFormatter.FormatByte(KeypadSchedule));
             return message.ToString();
         }
         #endregion
