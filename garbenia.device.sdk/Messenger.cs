@@ -39,8 +39,7 @@ namespace garbenia.device.sdk
         private Message ReadMessage(string receivedMessage)
         {
             string decryptedMessage = messageDecryptor.DecryptMessage(receivedMessage);
-            Message newMessage = messageParser.ParseMessage(decryptedMessage);
-            return newMessage;
+            return messageParser.ParseMessage(decryptedMessage);
         }
 
         public Message WriteMessageAndReadToResponse(RequestMessage message)

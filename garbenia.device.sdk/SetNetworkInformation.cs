@@ -8,12 +8,9 @@ namespace garbenia.device.sdk {
 		private const String COMMAND = "SNI";
 
 		public SetNetworkInformation() {
-			Byte[] temp = new Byte[4];
-			Gateway = temp;
-			Byte[] temp2 = new Byte[4];
-			IPAddress = temp2;
-			Byte[] temp3 = new Byte[4];
-			SubnetMask = temp3;
+			Gateway = new Byte[ADDRESS_BYTES];
+			IPAddress = new Byte[ADDRESS_BYTES];
+			SubnetMask = new Byte[ADDRESS_BYTES];
 			DisconnectAfter = true;
 		}
 

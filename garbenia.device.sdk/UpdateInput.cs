@@ -102,10 +102,7 @@ namespace garbenia.device.sdk {
         protected override int ParseData(string unparsedData) {
             int start = base.ParseData(unparsedData);
 
-            UInt16 newID = 0;
-
-            newID = DataParser.ParseUInt16(unparsedData, ref start, true);
-            Subscriber = newID;
+            Subscriber = DataParser.ParseUInt16(unparsedData, ref start, true);
 
             ModeFlags modeFlags = (ModeFlags)DataParser.ParseUInt16(unparsedData, ref start, true);
             NormallyOpen = ((((UInt16)modeFlags & (UInt16)ModeFlags.NormallyClosed)) == 0);
