@@ -47,13 +47,13 @@ namespace garbenia.device.sdk {
             dataWord.Append(base.FormatData());
 
             for (int i = 0; i < TERM_COUNT; i++) {
-                ushort terminal = Terms[i];
+                ushort term = Terms[i];
 
                 if (InvertTerms[i]) {
-                    terminal |= INVERT_FLAG;
+                    term |= INVERT_FLAG;
                 }
 
-                dataWord.Append(DataFormatter.FormatUInt16(terminal, true));
+                dataWord.Append(DataFormatter.FormatUInt16(term, true));
             }
 
             return dataWord.ToString();

@@ -103,16 +103,16 @@ namespace garbenia.device.sdk
             byte [] encryptedBytes = new byte[(messageBytes.Length + 15) / 16 * 16];
             Array.Copy(messageBytes, encryptedBytes, messageBytes.Length);
 
-        RijndaelManaged RijndaelKey = new RijndaelManaged(); 
+        RijndaelManaged rijndael = new RijndaelManaged(); 
 
-            RijndaelKey.Key = rijndaelKey;
-            Array.Copy(rijndaelKey, RijndaelKey.IV, rijndaelKey.Length);
-            RijndaelKey.Mode = CipherMode.ECB;
-            RijndaelKey.Padding = PaddingMode.None;
+            rijndael.Key = rijndaelKey;
+            Array.Copy(rijndaelKey, rijndael.IV, rijndaelKey.Length);
+            rijndael.Mode = CipherMode.ECB;
+            rijndael.Padding = PaddingMode.None;
         
         MemoryStream encryptMemoryStream = new System.IO.MemoryStream();
-        ICryptoTransform encryptORMCryptoTransform = RijndaelKey.CreateEncryptor();
-        CryptoStream csEncrypt = new CryptoStream(encryptMemoryStream, encryptORMCryptoTransform, CryptoStreamMode.Write);
+        ICryptoTransform encryptor = rijndael.CreateEncryptor();
+        CryptoStream csEncrypt = new CryptoStream(encryptMemoryStream, encryptor, CryptoStreamMode.Write);
 
             csEncrypt.Write(encryptedBytes, 0, encryptedBytes.Length);
             csEncrypt.FlushFinalBlock();
@@ -139,53 +139,53 @@ namespace garbenia.device.sdk
         Message decryptedMessage = new Message();
 
             getByte();   //remove 255
-        int bytemessageLength = getByte();   //remove first part of length
-        int messageLength = getByte();   //remove final part of length   
+        int messageLength = getByte();   //remove first part of length
+        int nextByte = getByte();   //remove final part of length   
 
-            bytemessageLength += messageLength << 8;    //correct length   
+            messageLength += nextByte << 8;    //correct length   
 
-        byte[] message = new byte[Math.Max(256, bytemessageLength)];   // room for the payload and the 0 after it
+        byte[] message = new byte[Math.Max(256, messageLength)];   // room for the payload and the 0 after it
 
         int messageLocation = 0;
         message[0] = 0x00;
 
         do
         {
-            messageLength = getByte();         
-            if (messageLength != -1)
+            nextByte = getByte();         
+            if (nextByte != -1)
             {
-                message[messageLocation++] = (byte)messageLength;
+                message[messageLocation++] = (byte)nextByte;
                 message[messageLocation] = 0x00;
             }
             }
-        while (messageLocation < bytemessageLength - 3 && messageLength != -1);
+        while (messageLocation < messageLength - 3 && nextByte != -1);
 
-            if (bytemessageLength < 4 || bytemessageLength - 3 > messageLocation)
+            if (messageLength < 4 || messageLength - 3 > messageLocation)
             {
                 return null;
             }
 
-        RijndaelManaged RijndaelKey = new RijndaelManaged();
+        RijndaelManaged rijndael = new RijndaelManaged();
             
-            RijndaelKey.Key = rijndaelKey;
-            Array.Copy(rijndaelKey, RijndaelKey.IV, rijndaelKey.Length);
-            RijndaelKey.Mode = CipherMode.ECB;
-            RijndaelKey.Padding = PaddingMode.None;
+            rijndael.Key = rijndaelKey;
+            Array.Copy(rijndaelKey, rijndael.IV, rijndaelKey.Length);
+            rijndael.Mode = CipherMode.ECB;
+            rijndael.Padding = PaddingMode.None;
 
 
-        MemoryStream decryptMemoryStream = new MemoryStream(message, 0, bytemessageLength - 3);
+        MemoryStream decryptMemoryStream = new MemoryStream(message, 0, messageLength - 3);
             decryptMemoryStream.Position = 0;
 
-        ICryptoTransform decryptORMCryptoTransform = RijndaelKey.CreateDecryptor();
-        CryptoStream decryptORMCryptoStream = new CryptoStream(decryptMemoryStream, decryptORMCryptoTransform, CryptoStreamMode.Read);
+        ICryptoTransform decryptor = rijndael.CreateDecryptor();
+        CryptoStream csDecrypt = new CryptoStream(decryptMemoryStream, decryptor, CryptoStreamMode.Read);
 
-        byte[] decryptedBytes = new byte[bytemessageLength - 3];
+        byte[] decryptedBytes = new byte[messageLength - 3];
 
-            decryptORMCryptoStream.ReadExactly(decryptedBytes, 0, decryptedBytes.Length);
+            csDecrypt.ReadExactly(decryptedBytes, 0, decryptedBytes.Length);
 
-            if (decryptedBytes[bytemessageLength - 4] == 0x0d)
+            if (decryptedBytes[messageLength - 4] == 0x0d)
             {
-                decryptedBytes[bytemessageLength - 4] = 0;
+                decryptedBytes[messageLength - 4] = 0;
             }
             decryptedMessage.RawBytes = decryptedBytes;
 

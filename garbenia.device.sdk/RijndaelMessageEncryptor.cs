@@ -43,22 +43,22 @@ namespace garbenia.device.sdk
 
             var encryptionProvider = new RijndaelManaged { Key = encryptionKey, IV = encryptionKey, Mode = CipherMode.ECB, Padding = PaddingMode.None };
 
-            var decryptionBuffer = Encoding.Default.GetBytes(message);
+            var clearTextBuffer = Encoding.Default.GetBytes(message);
 
             // pad to 16 byte boundary
-            if(decryptionBuffer.Length % 16 != 0)
+            if(clearTextBuffer.Length % 16 != 0)
             {
-                int count = ((decryptionBuffer.Length >> 4) + 1) << 4;
+                int count = ((clearTextBuffer.Length >> 4) + 1) << 4;
                 var target = new byte[count];
-                decryptionBuffer.CopyTo(target,0);
-                decryptionBuffer = target;
+                clearTextBuffer.CopyTo(target,0);
+                clearTextBuffer = target;
             }
 
 
             var encryptMemoryStream = new MemoryStream();
-            var encryptORMCryptoTransform = encryptionProvider.CreateEncryptor(encryptionProvider.Key, encryptionProvider.IV);
-            var csEncrypt = new CryptoStream(encryptMemoryStream, encryptORMCryptoTransform, CryptoStreamMode.Write);
-            csEncrypt.Write(decryptionBuffer, 0, decryptionBuffer.Length);
+            var encryptor = encryptionProvider.CreateEncryptor(encryptionProvider.Key, encryptionProvider.IV);
+            var csEncrypt = new CryptoStream(encryptMemoryStream, encryptor, CryptoStreamMode.Write);
+            csEncrypt.Write(clearTextBuffer, 0, clearTextBuffer.Length);
             
             csEncrypt.FlushFinalBlock();
             csEncrypt.Close();

@@ -35,14 +35,14 @@ namespace garbenia.device.sdk
         protected override int ParseData(string unparsedData)
         {
             int position = 0;
-            int intermediate = DataParser.ParseByte(unparsedData, ref position);
+            int month = DataParser.ParseByte(unparsedData, ref position);
             int day = DataParser.ParseByte(unparsedData, ref position);
             int year = DataParser.ParseUInt16(unparsedData, ref position, false);
             int hour = DataParser.ParseByte(unparsedData, ref position);
             int min = DataParser.ParseByte(unparsedData, ref position);
             int sec = DataParser.ParseByte(unparsedData, ref position);
 
-            CurrentTime = new System.DateTime(year, intermediate, day, hour, min, sec);
+            CurrentTime = new System.DateTime(year, month, day, hour, min, sec);
 
             // convert news days of the week
             day = DataParser.ParseByte(unparsedData, ref position);

@@ -80,11 +80,11 @@ namespace garbenia.device.sdk
             StringBuilder message = new StringBuilder(200);
             UInt16  currentTerm;
             message.Append(base.FormatData());
-            for (Int32 termCount = 0; termCount < TERM_COUNT; termCount++)
+            for (Int32 termIndex = 0; termIndex < TERM_COUNT; termIndex++)
             {
-                currentTerm = Terms[termCount];
+                currentTerm = Terms[termIndex];
 
-                if (InvertTerms[termCount])
+                if (InvertTerms[termIndex])
                     currentTerm |= INVERT_FLAG;
                 message.Append(DataFormatter.FormatUInt16(currentTerm, true));
             }

@@ -25,15 +25,15 @@ namespace garbenia.device.sdk {
         protected override int ParseData(string unparsedData) {
             int start = base.ParseData(unparsedData);
 
-            UInt16 newTable = 0;
+            UInt16 subscriber = 0;
 
             for (int i = 0; i < Subscribers.Length; i++) {
-                newTable = DataParser.ParseUInt16(unparsedData, ref start, true);
+                subscriber = DataParser.ParseUInt16(unparsedData, ref start, true);
 
-                if (newTable == 0) {
+                if (subscriber == 0) {
                     break;
                 }
-                Subscribers[i] = newTable;
+                Subscribers[i] = subscriber;
             }
 
             return start;
