@@ -22,7 +22,7 @@ namespace garbenia.device.sdk
         /// </summary>
         public AlarmServiceRecord()
         {
-            PointType = sdk.PointType.AlarmService;
+            PointType = PointType.AlarmService;
             Flags = IPOINT_FLAG_SERVICE;
             Tick = POINT_TICK;
         }

@@ -18,7 +18,7 @@ namespace garbenia.device.sdk
         /// </summary>
         public ArmingServiceRecord()
         {
-            PointType = sdk.PointType.ArmingService;
+            PointType = PointType.ArmingService;
             Flags = IPOINT_FLAG_SERVICE;
             RecordLength = 66;
         }

@@ -672,7 +672,7 @@ namespace garbenia.device.sdk
       : base()
     {
       this.Flags = IPOINT_FLAG_MINTERM;
-      this.PointType = garbenia.device.sdk.PointType.MinTerm;
+      this.PointType = PointType.MinTerm;
       this.RecordLength = RECORD_LENGTH;
     }
     

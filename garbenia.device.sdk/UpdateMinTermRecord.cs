@@ -26,7 +26,7 @@ namespace garbenia.device.sdk
         /// </summary>
         public UpdateMinTermRecord()
         {
-            PointType = sdk.PointType.MinTerm;
+            PointType = PointType.MinTerm;
             Flags = IPOINT_FLAG_MINTERM;
             RecordLength = RECORD_LENGTH;
         }

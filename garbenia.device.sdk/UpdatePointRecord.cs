@@ -16,7 +16,7 @@ namespace garbenia.device.sdk
       Status = new PointStatus();
       Tick = 0;
       PointType = PointType.Null;
-      RecordStatus = garbenia.device.sdk.RecordStatus.Active;
+      RecordStatus = RecordStatus.Active;
       RecordLength = 66;
     }
 

@@ -30,7 +30,7 @@ namespace garbenia.device.sdk
 
     public UpdateRangeRecord()
     {
-      RecordStatus = garbenia.device.sdk.RecordStatus.Active;
+      RecordStatus = RecordStatus.Active;
       
       Random rand = new Random();
       ConfirmationCode = (byte)rand.Next(1, 255);

@@ -19,7 +19,7 @@ namespace garbenia.device.sdk
         public UpdateSystemManagerRecord()
         {
             Tick = IPOINT_TICK_SYSTEM;
-            PointType = sdk.PointType.SystemManager;
+            PointType = PointType.SystemManager;
             Flags = IPOINT_FLAG_SYSTEM;
             RecordLength = UpdateSystemManagerRecord.RECORD_LENGTH;
         }
